@@ -1,0 +1,182 @@
+// A plain stand-in for the Unity engine, not the engine itself: it holds only what the scripts and
+// the example call. It draws, plays and simulates nothing; sounds, particles and reports print a line.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine;
+
+public record struct Vector2(float x, float y) {
+    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) {
+        t = Math.Clamp(t, 0f, 1f);
+        return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+    }
+    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
+}
+
+public record struct Vector3(float x, float y, float z);
+
+public struct Quaternion { public static Quaternion identity; }
+
+public record struct Rect(float x, float y, float width, float height) {
+    public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
+}
+
+public static class Mathf { public static float Abs(float f) => Math.Abs(f); }
+
+public static class Random {
+    static readonly System.Random random = new();
+    public static int Range(int min, int max) => random.Next(min, max);
+}
+
+public static class Time {
+    public static float deltaTime;
+    public static float timeScale = 1f;
+}
+
+public static class Screen {
+    public const int width = 480;
+    public const int height = 800;
+}
+
+public enum KeyCode { Escape }
+public enum TouchPhase { Began, Moved, Stationary, Ended }
+
+public record struct Touch(Vector2 position, TouchPhase phase);
+
+// The input of this frame, which the example sets.
+public static class Input {
+    public static Touch[] touches = new Touch[0];
+    public static readonly List<KeyCode> keysDown = new();
+    public static Touch GetTouch(int index) => touches[index];
+    public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+}
+
+// Orthographic at the origin, showing y from -5 to 5.
+public class Camera {
+    public static Camera main = new();
+    public Vector3 ScreenToWorldPoint(Vector3 p) {
+        float unitsPerPixel = 10f / Screen.height;
+        return new Vector3((p.x - Screen.width / 2f) * unitsPerPixel, (p.y - Screen.height / 2f) * unitsPerPixel, 0f);
+    }
+}
+
+public class Object {
+    public string name;
+    public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
+        var copy = new GameObject(original.name) { tag = original.tag };
+        copy.transform.position = position;
+        return copy;
+    }
+    public static void Destroy(Object obj) {
+        if (obj is GameObject gameObject) GameObject.scene.Remove(gameObject);
+    }
+}
+
+public class Transform { public Vector3 position; }
+
+public class GameObject : Object {
+    // The objects in the scene; a new one joins it.
+    public static readonly List<GameObject> scene = new();
+    readonly List<Component> components = new();
+    public string tag = "Untagged";
+    public Transform transform = new();
+    public GameObject(string name) { this.name = name; scene.Add(this); }
+    public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
+    public T AddComponent<T>() where T : Component, new() {
+        var component = new T { gameObject = this };
+        components.Add(component);
+        return component;
+    }
+    public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
+    // Calls the method of that name, private ones too, on each component that has it.
+    public void SendMessage(string methodName, params object[] args) {
+        foreach (var component in components.ToArray())
+            component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, args);
+    }
+}
+
+public class Component : Object {
+    public GameObject gameObject { get; internal set; }
+    public Transform transform => gameObject.transform;
+    public string tag => gameObject.tag;
+    public AudioSource audio => GetComponent<AudioSource>();
+    public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+}
+
+public class MonoBehaviour : Component { }
+public class Collider2D : Component { }
+
+public class Rigidbody2D : Component { public float gravityScale; }
+
+public class Animator : Component {
+    public readonly Dictionary<string, object> values = new();
+    public void SetFloat(string name, float value) => values[name] = value;
+    public void SetBool(string name, bool value) => values[name] = value;
+}
+
+public class AudioClip : Object { }
+
+public class AudioSource : Component {
+    public AudioClip clip;
+    public void Play() => Console.WriteLine("play " + clip?.name);
+    public void PlayDelayed(float delay) => Console.WriteLine($"play {clip?.name} after {delay}s");
+    public void Pause() => Console.WriteLine("pause " + clip?.name);
+}
+
+public class ParticleSystem : Component { public void Play() => Console.WriteLine("particles play"); }
+
+public class GUIStyle { public int fontSize; }
+
+public class GUISkin { public GUIStyle label = new(); }
+
+public static class GUIUtility { public static int hotControl; }
+
+// Draws nothing; keeps the texts drawn, which the example clears before each pass.
+public static class GUI {
+    public static GUISkin skin;
+    public static readonly List<string> drawn = new();
+    public static void Label(Rect position, string text) => drawn.Add(text);
+    // A touch that begins on the button holds it; the button is pressed when that touch ends on it.
+    public static bool Button(Rect position, string text) {
+        drawn.Add(text);
+        if (Input.touches.Length == 0) return false;
+        Touch touch = Input.GetTouch(0);
+        bool on = position.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y));
+        int id = drawn.Count;
+        if (touch.phase == TouchPhase.Began && on) GUIUtility.hotControl = id;
+        if (touch.phase != TouchPhase.Ended || GUIUtility.hotControl != id) return false;
+        GUIUtility.hotControl = 0;
+        return on;
+    }
+}
+
+// Keeps key=value lines in PlayerPrefs.txt in the working folder.
+public static class PlayerPrefs {
+    const string file = "PlayerPrefs.txt";
+    static Dictionary<string, string> Load() => File.Exists(file)
+        ? File.ReadLines(file).Select(line => line.Split('=', 2)).Where(pair => pair.Length == 2).ToDictionary(pair => pair[0], pair => pair[1])
+        : new();
+    public static string GetString(string key) => Load().GetValueOrDefault(key, "");
+    public static int GetInt(string key) => int.TryParse(GetString(key), out int value) ? value : 0;
+    public static void SetInt(string key, int value) {
+        var prefs = Load();
+        prefs[key] = value.ToString();
+        File.WriteAllLines(file, prefs.Select(pair => pair.Key + "=" + pair.Value));
+    }
+}
+
+// The game services, with no player signed in: each report is printed and fails.
+public static class Social {
+    public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
+        Console.WriteLine($"achievement {achievementID} {progress}");
+        callback(false);
+    }
+    public static void ReportScore(long score, string board, Action<bool> callback) {
+        Console.WriteLine($"score {score} {board}");
+        callback(false);
+    }
+}
