@@ -1,6 +1,5 @@
-// Does the engine's part: loads the scene, feeds the typed input, runs the frames and calls the scripts.
+// Does the engine's part, driven by commands typed one a line.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -11,22 +10,9 @@ public static class Program {
         foreach (var gameObject in GameObject.scene.ToArray()) gameObject.SendMessage(message);
     }
 
-    static void Frame() {
-        if (Time.timeScale > 0) {
-            Time.deltaTime = 0.02f;
-            Send("FixedUpdate");
-        }
-        Time.deltaTime = 0.02f * Time.timeScale;
-        Send("Update");
-        GUI.drawn.Clear();
-        Send("OnGUI");
-        Input.keysDown.Clear();
-        Input.touches = Input.touches.Where(t => t.phase != TouchPhase.Ended).Select(t => t with { phase = TouchPhase.Stationary }).ToArray();
-    }
-
     public static void Main() {
-        var enemyPrefab = new GameObject("enemy");
-        var pausedScreenPrefab = new GameObject("pausedScreen");
+        var enemy = new GameObject("enemy");
+        var pausedScreen = new GameObject("pausedScreen");
         GameObject.scene.Clear();
         var willie = new GameObject("Willie");
         var body = willie.AddComponent<Rigidbody2D>();
@@ -36,12 +22,12 @@ public static class Program {
         var player = willie.AddComponent<playerControl>();
         player.crunch = Clip("crunch");
         player.dying = Clip("dying");
-        player.enemyObject = enemyPrefab;
+        player.enemyObject = enemy;
         var game = new GameObject("game");
         game.AddComponent<AudioSource>().clip = Clip("music");
         var gameReference = game.AddComponent<reference>();
         gameReference.fontSkin = new GUISkin();
-        gameReference.pausedScreenObj = pausedScreenPrefab;
+        gameReference.pausedScreenObj = pausedScreen;
         Send("Start");
 
         string line;
@@ -50,8 +36,8 @@ public static class Program {
             int frames = 1;
             switch (words[0]) {
                 case "touch":
-                    var position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
-                    Input.touches = new[] { new Touch(position, Input.touches.Length == 0 ? TouchPhase.Began : TouchPhase.Moved) };
+                    var at = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+                    Input.touches = new[] { new Touch(at, TouchPhase.Began) };
                     break;
                 case "release": Input.touches = Input.touches.Select(t => t with { phase = TouchPhase.Ended }).ToArray(); break;
                 case "frames": frames = int.Parse(words[1]); break;
@@ -67,14 +53,23 @@ public static class Program {
                 case "enemy": willie.SendMessage("OnTriggerEnter2D", new GameObject("enemy").AddComponent<Collider2D>()); break;
                 case "resume":
                     reference.justUnpaused = true;
-                    GameObject.Destroy(GameObject.scene.Find(o => o.name == "pausedScreen"));
+                    GameObject.scene.RemoveAll(o => o.name == "pausedScreen");
                     break;
                 case "burp": playerControl.willieBurping = true; break;
             }
-            for (int i = 0; i < frames; i++) Frame();
-            Vector3 at = willie.transform.position;
+            for (int i = 0; i < frames; i++) {
+                Time.deltaTime = 0.02f;
+                if (Time.timeScale > 0) Send("FixedUpdate");
+                Time.deltaTime *= Time.timeScale;
+                Send("Update");
+                GUI.drawn.Clear();
+                Send("OnGUI");
+                Input.keysDown.Clear();
+                Input.touches = Input.touches.Where(t => t.phase != TouchPhase.Ended).Select(t => t with { phase = TouchPhase.Stationary }).ToArray();
+            }
+            Vector3 p = willie.transform.position;
             string dead = player.death ? $" dead {anim.values["willieDead"]} gravity {body.gravityScale}" : "";
-            Console.WriteLine($"Willie ({at.x:0.###}, {at.y:0.###}) walking {anim.values.GetValueOrDefault("willieWalking", 0f):0.###}{dead}"
+            Console.WriteLine($"Willie ({p.x:0.###}, {p.y:0.###}) walking {anim.values["willieWalking"]:0.###}{dead}"
                 + $" | HUD {string.Join(", ", GUI.drawn)} | paused {reference.gamePaused} timeScale {Time.timeScale}"
                 + $" | scene {string.Join(" ", GameObject.scene.Select(o => o.name))}");
         }

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not the engine itself: it holds only what the scripts and
-// the example call. It draws, plays and simulates nothing; sounds, particles and reports print a line.
+// A plain stand-in for the Unity engine: it draws, plays and simulates nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,36 +31,26 @@ public static class Random {
     public static int Range(int min, int max) => random.Next(min, max);
 }
 
-public static class Time {
-    public static float deltaTime;
-    public static float timeScale = 1f;
-}
+public static class Time { public static float deltaTime, timeScale = 1f; }
 
-public static class Screen {
-    public const int width = 480;
-    public const int height = 800;
-}
+public static class Screen { public const int width = 480, height = 800; }
 
 public enum KeyCode { Escape }
-public enum TouchPhase { Began, Moved, Stationary, Ended }
+public enum TouchPhase { Began, Stationary, Ended }
 
 public record struct Touch(Vector2 position, TouchPhase phase);
 
-// The input of this frame, which the example sets.
 public static class Input {
-    public static Touch[] touches = new Touch[0];
+    public static Touch[] touches = { };
     public static readonly List<KeyCode> keysDown = new();
     public static Touch GetTouch(int index) => touches[index];
     public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 }
 
-// Orthographic at the origin, showing y from -5 to 5.
+// Orthographic at the origin, showing y from -5 to 5: 80 pixels a unit.
 public class Camera {
     public static Camera main = new();
-    public Vector3 ScreenToWorldPoint(Vector3 p) {
-        float unitsPerPixel = 10f / Screen.height;
-        return new Vector3((p.x - Screen.width / 2f) * unitsPerPixel, (p.y - Screen.height / 2f) * unitsPerPixel, 0f);
-    }
+    public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3((p.x - Screen.width / 2) / 80f, (p.y - Screen.height / 2) / 80f, 0f);
 }
 
 public class Object {
@@ -71,15 +60,12 @@ public class Object {
         copy.transform.position = position;
         return copy;
     }
-    public static void Destroy(Object obj) {
-        if (obj is GameObject gameObject) GameObject.scene.Remove(gameObject);
-    }
+    public static void Destroy(Object obj) => GameObject.scene.Remove(obj as GameObject);
 }
 
 public class Transform { public Vector3 position; }
 
 public class GameObject : Object {
-    // The objects in the scene; a new one joins it.
     public static readonly List<GameObject> scene = new();
     readonly List<Component> components = new();
     public string tag = "Untagged";
@@ -92,7 +78,6 @@ public class GameObject : Object {
         return component;
     }
     public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-    // Calls the method of that name, private ones too, on each component that has it.
     public void SendMessage(string methodName, params object[] args) {
         foreach (var component in components.ToArray())
             component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, args);
@@ -100,7 +85,7 @@ public class GameObject : Object {
 }
 
 public class Component : Object {
-    public GameObject gameObject { get; internal set; }
+    public GameObject gameObject;
     public Transform transform => gameObject.transform;
     public string tag => gameObject.tag;
     public AudioSource audio => GetComponent<AudioSource>();
@@ -135,48 +120,35 @@ public class GUISkin { public GUIStyle label = new(); }
 
 public static class GUIUtility { public static int hotControl; }
 
-// Draws nothing; keeps the texts drawn, which the example clears before each pass.
+// Draws nothing; keeps the texts drawn.
 public static class GUI {
     public static GUISkin skin;
     public static readonly List<string> drawn = new();
     public static void Label(Rect position, string text) => drawn.Add(text);
-    // A touch that begins on the button holds it; the button is pressed when that touch ends on it.
+    // Held while touched; pressed when the touch ends on it.
     public static bool Button(Rect position, string text) {
         drawn.Add(text);
-        if (Input.touches.Length == 0) return false;
-        Touch touch = Input.GetTouch(0);
-        bool on = position.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y));
-        int id = drawn.Count;
-        if (touch.phase == TouchPhase.Began && on) GUIUtility.hotControl = id;
-        if (touch.phase != TouchPhase.Ended || GUIUtility.hotControl != id) return false;
-        GUIUtility.hotControl = 0;
-        return on;
+        var on = Input.touches.Where(touch => position.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)));
+        GUIUtility.hotControl = on.Any(touch => touch.phase != TouchPhase.Ended) ? 1 : 0;
+        return on.Any(touch => touch.phase == TouchPhase.Ended);
     }
 }
 
 // Keeps key=value lines in PlayerPrefs.txt in the working folder.
 public static class PlayerPrefs {
     const string file = "PlayerPrefs.txt";
-    static Dictionary<string, string> Load() => File.Exists(file)
-        ? File.ReadLines(file).Select(line => line.Split('=', 2)).Where(pair => pair.Length == 2).ToDictionary(pair => pair[0], pair => pair[1])
-        : new();
-    public static string GetString(string key) => Load().GetValueOrDefault(key, "");
+    static string[] Lines() => File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+    public static string GetString(string key) => Lines().LastOrDefault(line => line.StartsWith(key + "="))?[(key.Length + 1)..] ?? "";
     public static int GetInt(string key) => int.TryParse(GetString(key), out int value) ? value : 0;
-    public static void SetInt(string key, int value) {
-        var prefs = Load();
-        prefs[key] = value.ToString();
-        File.WriteAllLines(file, prefs.Select(pair => pair.Key + "=" + pair.Value));
-    }
+    public static void SetInt(string key, int value) => File.WriteAllLines(file, Lines().Where(line => !line.StartsWith(key + "=")).Append($"{key}={value}"));
 }
 
-// The game services, with no player signed in: each report is printed and fails.
+// The game services: no player is signed in, so reports fail.
 public static class Social {
-    public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
-        Console.WriteLine($"achievement {achievementID} {progress}");
+    static void Report(string report, Action<bool> callback) {
+        Console.WriteLine(report);
         callback(false);
     }
-    public static void ReportScore(long score, string board, Action<bool> callback) {
-        Console.WriteLine($"score {score} {board}");
-        callback(false);
-    }
+    public static void ReportProgress(string achievementID, double progress, Action<bool> callback) => Report($"achievement {achievementID} {progress}", callback);
+    public static void ReportScore(long score, string board, Action<bool> callback) => Report($"score {score} {board}", callback);
 }
