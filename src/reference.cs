@@ -52,7 +52,7 @@ public class reference : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && !gamePaused)
             tappedPause();
         // Update still runs at timeScale 0. This is where a resume raised through justUnpaused
         // takes effect.

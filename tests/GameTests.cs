@@ -37,8 +37,8 @@ public class GameTests {
     [InlineData("escape")]
     [InlineData("touch 450 770;release")]
     public void Pause(string pause) {
-        string output = Play(pause + ";touch 100 100;frames 5", "musicToggle=on");
-        Assert.Equal(Status(output)[^3][..20], Status(output)[^1][..20]);
+        string output = Play(pause + ";touch 100 100;frames 5;escape", "musicToggle=on");
+        Assert.Equal(Status(output)[^3], Status(output)[^1]);
         Assert.Equal((true, 0f, new Vector3(0f, -0.3f, 0f)), (reference.gamePaused, Time.timeScale, Find("pausedScreen").transform.position));
         Assert.Contains("pause music", output);
     }
