@@ -56,7 +56,7 @@ public class Camera {
 public class Object {
     public string name;
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
-        var copy = new GameObject(original.name) { tag = original.tag };
+        var copy = new GameObject(original.name);
         copy.transform.position = position;
         return copy;
     }
