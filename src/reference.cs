@@ -66,13 +66,13 @@ public class reference : MonoBehaviour {
 	}
 
     void OnGUI() {
-        int x1 = Screen.width/3;
-        int y1 = Screen.width/8;
+        int width = Screen.width/3;
+        int height = Screen.width/8;
         GUI.skin = fontSkin;
         GUI.skin.label.fontSize = Screen.width/14;
-        GUI.Label (new Rect (0, 5, x1, y1), "Flies: " + flyCount);
+        GUI.Label (new Rect (0, 5, width, height), "Flies: " + flyCount);
         if (gamePaused == false) {
-            if (GUI.Button (new Rect(Screen.width/20*17, 5, Screen.width/10*2, y1), "I I")) {
+            if (GUI.Button (new Rect(Screen.width/20*17, 5, Screen.width/10*2, height), "I I")) {
                 tappedPause();
             }
         }
